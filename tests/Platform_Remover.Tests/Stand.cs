@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Platform_Remover.Tests
+{
+    /// <summary>
+    /// Every test class joins this one collection: they share one registry, event log, logger
+    /// file and node, and so run one at a time. Its end removes the test run's folder.
+    /// </summary>
+    [CollectionDefinition("Stand")]
+    public class Stand_Collection : ICollectionFixture<Stand_Collection>, IDisposable
+    {
+        public void Dispose()
+        {
+            Directory.Delete(Stand.Dir, true);
+        }
+    }
+
+    /// <summary>
+    /// The test run's own stand-in node: before anything reads Mono's registry or event log, both
+    /// are pointed at a folder of this run, and the ArchestrA Logger's InstallPath at a copy of the
+    /// stand-in LoggerDLL.dll, whose LoggerDLL.log the tests read back.
+    /// </summary>
+    static class Stand
+    {
+        public static readonly string Dir = Path.Combine(Path.GetTempPath(), "platform-remover-tests-" + Guid.NewGuid().ToString("N"));
+        public static readonly string LoggerDir = Path.Combine(Dir, "logger");
+        public const string LoggerKey = @"SOFTWARE\Wow6432Node\ArchestrA\Framework\Logger";
+
+        static Stand()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Dir, "registry"));
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Dir, "eventlog"));
+            Directory.CreateDirectory(LoggerDir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LoggerDLL.dll"), Path.Combine(LoggerDir, "LoggerDLL.dll"));
+            Set_InstallPath(LoggerDir + "/");
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        public static void Set_InstallPath(string sPath)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(LoggerKey))
+                key.SetValue("InstallPath", sPath);
+        }
+
+        /// <summary>The lines that the stand-in logger wrote while the action ran.</summary>
+        public static string[] Logged(Action action)
+        {
+            string sLog = Path.Combine(LoggerDir, "LoggerDLL.log");
+            long lStart = File.Exists(sLog) ? new FileInfo(sLog).Length : 0;
+            action();
+            if (!File.Exists(sLog))
+                return new string[0];
+            using (FileStream fs = new FileStream(sLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                fs.Seek(lStart, SeekOrigin.Begin);
+                return new StreamReader(fs).ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            }
+        }
+
+        /// <summary>Each row of the control's log list: date, time, component, code, message.</summary>
+        public static List<string[]> Rows(Control control)
+        {
+            ListView listView = All(control).OfType<ListView>().Single();
+            return listView.Items.Cast<ListViewItem>().Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
+        }
+
+        public static IEnumerable<Control> All(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in All(child))
+                    yield return grandchild;
+            }
+        }
+
+        public static T Field<T>(object o, string sName)
+        {
+            return (T)o.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>Pumps the calling thread's messages until the condition holds.</summary>
+        public static void Pump_Until(Func<bool> condition)
+        {
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(stopwatch.Elapsed < TimeSpan.FromSeconds(60), "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+    }
+}
