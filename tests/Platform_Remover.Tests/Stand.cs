@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Logger_Ultimate;
 using Microsoft.Win32;
 using Xunit;
 
@@ -42,7 +44,6 @@ namespace Platform_Remover.Tests
             Directory.CreateDirectory(LoggerDir);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LoggerDLL.dll"), Path.Combine(LoggerDir, "LoggerDLL.dll"));
             Set_InstallPath(LoggerDir + "/");
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
         public static void Set_InstallPath(string sPath)
@@ -86,6 +87,21 @@ namespace Platform_Remover.Tests
         public static T Field<T>(object o, string sName)
         {
             return (T)o.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// Ticks the box or not, then runs the form's worker as the OK button of "Do you really want
+        /// to remove platform?" does, pumping messages until its completion row is there.
+        /// </summary>
+        public static List<string[]> Remove_Platform(frm_Main form, bool bRemove_SMC_Logger_Groups)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            CheckBox checkBox = All(form).OfType<CheckBox>().Single();
+            checkBox.Checked = bRemove_SMC_Logger_Groups;
+            int iRows = Rows(form).Count;
+            Field<BackgroundWorker>(form, "bckgrdWorker_Undeploy").RunWorkerAsync(new class_Thread_WWAlarmDatabase_Parameters("btn_Undeploy_Platform_Click", Field<wwLog>(form, "wwLog_"), checkBox.Checked));
+            Pump_Until(() => Rows(form).Skip(iRows).Any(row => row[3].StartsWith("pr9")));
+            return Rows(form).Skip(iRows).ToList();
         }
 
         /// <summary>Pumps the calling thread's messages until the condition holds.</summary>
