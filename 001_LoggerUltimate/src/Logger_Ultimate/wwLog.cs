@@ -1510,8 +1510,24 @@ namespace Logger_Ultimate
         /// <param name="sFileName"></param>
         public static void LogToFile (string sLogMsg, string sExtraDir, string sFileName) 
 		{
+            // Debug log lines go under string_DebugLogDrive + sDebugLogPath_Without_Drive_Letter + sExtraDir.
+            string string_Temp_Dir = string_DebugLogDrive + sDebugLogPath_Without_Drive_Letter + sExtraDir;
 
+            try
+            {
+                if (Directory.Exists(string_Temp_Dir) == false)
+                {
+                    Directory.CreateDirectory(string_Temp_Dir);
+                }
 
+                StreamWriter sw = new StreamWriter(string_Temp_Dir + @"\" + sFileName, true); // true for append
+                sw.WriteLine(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + sLogMsg);
+                sw.Close();
+            }
+            catch
+            {
+                return; // any user should never get error popup from logger
+            }
         }
 
 
