@@ -15,11 +15,18 @@ namespace Platform_Remover.Tests
 {
     /// <summary>
     /// Every test class joins this one collection: they share one registry, event log, logger
-    /// file and node, and so run one at a time. Its end removes the test run's folder.
+    /// file and node, and so run one at a time. It lays out Stand first and at its end removes the
+    /// test run's folder.
     /// </summary>
     [CollectionDefinition("Stand")]
     public class Stand_Collection : ICollectionFixture<Stand_Collection>, IDisposable
     {
+        public Stand_Collection()
+        {
+            // Before any test reads the registry.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Stand).TypeHandle);
+        }
+
         public void Dispose()
         {
             Directory.Delete(Stand.Dir, true);
