@@ -343,10 +343,7 @@ namespace Platform_Remover.Tests
             wwLog log = new wwLog("Facts", guid);
             Assert.Equal(" " + Environment.OSVersion.VersionString + " : " + Environment.OSVersion.Platform, log.GetOSFriendlyName());
 
-            string sEngine = Path.Combine(Stand.Dir, "aaEngine");
-            if (!File.Exists(sEngine))
-                File.Copy("/bin/sleep", sEngine);
-            using (Process engine = Process.Start(new ProcessStartInfo(sEngine, "120") { UseShellExecute = false }))
+            using (Process engine = Stand.Start_Process("aaEngine"))
             {
                 try
                 {

@@ -75,13 +75,9 @@ namespace Platform_Remover.Tests
             File.WriteAllText(sNodeList, "stand-in node list");
         }
 
-        /// <summary>A copy of sleep running under the ArchestrA process name.</summary>
         Process Start_Process(string sName)
         {
-            string sPath = Path.Combine(Stand.Dir, sName);
-            if (!File.Exists(sPath))
-                File.Copy("/bin/sleep", sPath);
-            Process process = Process.Start(new ProcessStartInfo(sPath, "120") { UseShellExecute = false });
+            Process process = Stand.Start_Process(sName);
             processes.Add(process);
             return process;
         }

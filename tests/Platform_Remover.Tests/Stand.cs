@@ -111,6 +111,15 @@ namespace Platform_Remover.Tests
             return Rows(form).Skip(iRows).ToList();
         }
 
+        /// <summary>A copy of sleep running under an ArchestrA process name.</summary>
+        public static Process Start_Process(string sName)
+        {
+            string sPath = Path.Combine(Dir, sName);
+            if (!File.Exists(sPath))
+                File.Copy("/bin/sleep", sPath);
+            return Process.Start(new ProcessStartInfo(sPath, "120") { UseShellExecute = false });
+        }
+
         /// <summary>Pumps the calling thread's messages until the condition holds.</summary>
         public static void Pump_Until(Func<bool> condition)
         {
