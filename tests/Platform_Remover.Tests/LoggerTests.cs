@@ -366,15 +366,50 @@ namespace Platform_Remover.Tests
         // Job 16: PDB_Copy.
 
         [Fact]
-        public void PDB_Copy_reports_a_LanbeNix_folder_that_does_not_exist()
+        public void PDB_Copy_copies_the_named_pdb_files_from_the_LanbeNix_folder_of_the_paths_drive()
         {
+            // For a path from the root the drive is "/": MONO_IOMAP finds "/:\Program Files..." at "/:/Program Files/...".
+            string sX86 = "/:/Program Files (x86)/ArchestrA/Framework/Bin/LanbeNix";
+            string s32 = "/:/Program Files/ArchestrA/Framework/Bin/LanbeNix";
+            string sApp = Path.Combine(sDir, "app", "MyApp.exe");
+            string sApp32 = Path.Combine(sDir, "app32", "MyApp.exe");
             wwLog log = new wwLog("Pdb", guid);
-            string sApp = Path.Combine(sDir, "app.exe");
-            Assert.Equal(new[] { "PDB_320 | Directory /:\\Program Files\\ArchestrA\\Framework\\Bin\\LanbeNix does not exists.32 bit system..." },
-                Lines(() => log.PDB_Copy(sApp, "Name")).Select(line => line[2]));
+            Func<string, string[]> Codes = sPath => Lines(() => log.PDB_Copy(sPath, "MyApp")).Select(line => line[2].Split(' ')[0]).ToArray();
 
-            log.bool_Is_LogFlag_General_Enabled = true;
-            Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_320" }, Lines(() => log.PDB_Copy(sApp, "Name")).Select(line => line[2].Split(' ')[0]));
+            // Neither folder: with General off only PDB_320 is logged.
+            Assert.Equal(new[] { "PDB_320 | Directory /:\\Program Files\\ArchestrA\\Framework\\Bin\\LanbeNix does not exists.32 bit system..." },
+                Lines(() => log.PDB_Copy(sApp, "MyApp")).Select(line => line[2]));
+
+            bool bMade = !Directory.Exists("/:");
+            try
+            {
+                Directory.CreateDirectory(sX86);
+                foreach (string sName in new[] { "MyApp.pdb", "MyApp_x.pdb", "Other.pdb" })
+                    File.WriteAllText(Path.Combine(sX86, sName), sName);
+                Directory.CreateDirectory(Path.GetDirectoryName(sApp));
+                Directory.CreateDirectory(Path.GetDirectoryName(sApp32));
+                log.bool_Is_LogFlag_General_Enabled = true;
+
+                // The (x86) folder: every match is copied beside the path, and nothing else.
+                Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_11", "PDB_12", "PDB_12" }, Codes(sApp));
+                Assert.Equal(new[] { "MyApp.pdb", "MyApp_x.pdb" },
+                    Directory.GetFiles(Path.GetDirectoryName(sApp)).Select(File.ReadAllText).OrderBy(s => s, StringComparer.Ordinal));
+
+                // Copying again onto the copies fails at the first.
+                Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_11", "PDB_FE" }, Codes(sApp));
+
+                // The 32-bit folder: only the first match is copied.
+                Directory.CreateDirectory(Path.GetDirectoryName(s32));
+                Directory.Move(sX86, s32);
+                Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_3210", "PDB_3211", "PDB_3212" }, Codes(sApp32));
+                Assert.StartsWith("MyApp", File.ReadAllText(Assert.Single(Directory.GetFiles(Path.GetDirectoryName(sApp32)))));
+            }
+            finally
+            {
+                foreach (string sMade in bMade ? new[] { "/:" } : new[] { sX86, s32 })
+                    if (Directory.Exists(sMade))
+                        Directory.Delete(sMade, true);
+            }
         }
     }
 }
