@@ -216,6 +216,9 @@ namespace Platform_Remover.Tests
             return log;
         }
 
+        /// <summary>The prefix of a release file of this test's session.</summary>
+        string sSession => guid.ToString().Substring(0, 7) + "__";
+
         string Release_File(string sComponent, string sExtra_Directory, string sFile)
         {
             return Path.Combine(sDir, sComponent, sExtra_Directory, sFile);
@@ -225,7 +228,6 @@ namespace Platform_Remover.Tests
         public void Release_log_writes_each_line_form_under_component_and_extra_directory()
         {
             wwLog log = Release_Log("Rel");
-            string sSession = guid.ToString().Substring(0, 7) + "__";
             foreach (string sExtension in new[] { "csv", "txt", "xml", "log" })
                 log.Log_To_CSV_File_Release("c1", true, "line " + sExtension, "Extra", "file", sExtension, false);
             log.Log_To_CSV_File_Release("c2", false, "no session", "Extra", "file", "csv", false);
@@ -294,8 +296,8 @@ namespace Platform_Remover.Tests
                 Assert.Equal("Free RAM: 0 MB", log.getAvailableRAM());
             });
             Assert.Empty(lines);
-            Assert.Matches("^_" + sStamp + @" ;Average cpu usage for period ; 0 ; Usage ; -?[\d.E+-]+\n$", File.ReadAllText(Release_File("Perf", "Performance", guid.ToString().Substring(0, 7) + "__cpu_cpu23_0.csv")));
-            Assert.Matches("^_" + sStamp + " ;FreeRAM ; 0\n$", File.ReadAllText(Release_File("Perf", "Performance", guid.ToString().Substring(0, 7) + "__RAM_RAM23_0.csv")));
+            Assert.Matches("^_" + sStamp + @" ;Average cpu usage for period ; 0 ; Usage ; -?[\d.E+-]+\n$", File.ReadAllText(Release_File("Perf", "Performance", sSession + "cpu_cpu23_0.csv")));
+            Assert.Matches("^_" + sStamp + " ;FreeRAM ; 0\n$", File.ReadAllText(Release_File("Perf", "Performance", sSession + "RAM_RAM23_0.csv")));
 
             log.bool_Is_LogFlag_General_Enabled = true;
             Assert.Contains(Lines(() => log.getAvailableRAM()), line => line[2] == "RAM73 | Low RAM 0 is detected. Please, check Task manager processes that loads CPU");
@@ -305,7 +307,7 @@ namespace Platform_Remover.Tests
         public void check_Pref_Status_samples_at_most_once_per_interval()
         {
             wwLog log = Release_Log("Pref");
-            string sRAM_File = Release_File("Pref", "Performance", guid.ToString().Substring(0, 7) + "__RAM_RAM23_0.csv");
+            string sRAM_File = Release_File("Pref", "Performance", sSession + "RAM_RAM23_0.csv");
             log.iCheck_Pref_Interval = 3600;
             log.check_Pref_Status();
             log.check_Pref_Status();
