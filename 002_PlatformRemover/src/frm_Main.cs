@@ -88,24 +88,23 @@ namespace Platform_Remover
                     {
                         
                         // DeleteSubKeyTree throws when the subkey is missing, so presence is
-                        // checked first.
-                        if (registryKey.OpenSubKey("Platform") != null)
+                        // checked first, by name, so that no handle to the subkey stays open.
+                        if (registryKey.GetSubKeyNames().Contains("Platform", StringComparer.OrdinalIgnoreCase))
                         {
+                            registryKey.DeleteSubKeyTree("Platform");
                             Report_Progress_To_Local_Logger_Control(BackgroundWorker_Sender, "64Bit OS: Deleted registry key.." + sPlatformKey64 + " successfully", "regD1", enum_Log_Flag.Info, 2);
 
-                            registryKey.DeleteSubKeyTree("Platform");
-                            
                         }
                         registryKey.Close();
 
                     }
                     catch (Exception ex)
                     {
-                        // Errors here are written only to wwLog, not to the panel. The run then
-                        // goes on to the cluster keys, and Close is skipped.
+                        // Errors here are written to wwLog, then the outer catch shows them in the
+                        // panel and ends the run with the result false.
+                        registryKey.Close();
                         wwLog_.Exception_Adv(sMethod, sMethod, ex, "CV149");
-
-                        
+                        throw;
                     }
                 }
                 else
@@ -116,7 +115,7 @@ namespace Platform_Remover
                     registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sPlatformKey32, RegistryKeyPermissionCheck.ReadWriteSubTree);
                     if (registryKey != null)
                     {
-                        if (registryKey.OpenSubKey("Platform") != null)
+                        if (registryKey.GetSubKeyNames().Contains("Platform", StringComparer.OrdinalIgnoreCase))
                         {
                             
                             registryKey.DeleteSubKeyTree("Platform");
@@ -143,7 +142,7 @@ namespace Platform_Remover
                     Report_Progress_To_Local_Logger_Control(BackgroundWorker_Sender, "64-bit OS: ClusterInformation found key " + sClusterKey64, "regD0", enum_Log_Flag.Info, 1);
                     
 
-                    if (registryKeyClusterInformation.OpenSubKey("ClusterInformation") != null)
+                    if (registryKeyClusterInformation.GetSubKeyNames().Contains("ClusterInformation", StringComparer.OrdinalIgnoreCase))
                     {
                         
                         registryKeyClusterInformation.DeleteSubKeyTree("ClusterInformation");
@@ -158,7 +157,7 @@ namespace Platform_Remover
                     registryKeyClusterInformation = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(sPlatformKeyClusterInformation32, RegistryKeyPermissionCheck.ReadWriteSubTree);
                     if (registryKeyClusterInformation != null)
                     {
-                        if (registryKeyClusterInformation.OpenSubKey("ClusterInformation") != null)
+                        if (registryKeyClusterInformation.GetSubKeyNames().Contains("ClusterInformation", StringComparer.OrdinalIgnoreCase))
                         {
 
                             registryKeyClusterInformation.DeleteSubKeyTree("ClusterInformation");
@@ -336,6 +335,9 @@ namespace Platform_Remover
             {
             
             ucAdvLogger1.Info("Starting undeploy thread...","T10");
+            // The button stays off while the worker runs, since RunWorkerAsync throws while it is
+            // busy. RunWorkerCompleted turns it on again.
+            btn_Remove_Platform.Enabled = false;
             class_Thread_WWAlarmDatabase_Parameters class_Thread_WWAlarmDatabase_Parameters_ = new class_Thread_WWAlarmDatabase_Parameters("btn_Undeploy_Platform_Click",wwLog_, checkBox_Remove_SMC_Logger_Groups.Checked);
 
             // Start the asynchronous operation.
@@ -368,6 +370,7 @@ namespace Platform_Remover
 
         private void bckgrdWorker_Undeploy_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            btn_Remove_Platform.Enabled = true;
             // A null or non-bool result is treated as a failure and logged at error level.
             if (e.Result is bool)
             {

@@ -133,6 +133,59 @@ namespace Platform_Remover.Tests
         }
 
         [Fact]
+        public void Remove_Platform_asks_first_and_keeps_its_button_off_while_it_runs()
+        {
+            using (frm_Main form = new frm_Main())
+            {
+                form.Show();
+                Stand.All(form).OfType<CheckBox>().Single().Checked = false;
+                Button button = Stand.All(form).OfType<Button>().Single(b => b.Text == "Remove Platform");
+                int iRows = Stand.Rows(form).Count;
+
+                Stand.Click_And_Answer(button, "Cancel");
+                Assert.Equal(iRows, Stand.Rows(form).Count);
+
+                Stand.Click_And_Answer(button, "OK");
+                Assert.Equal("T10", Stand.Rows(form)[iRows][3]);
+                Assert.False(button.Enabled);
+                Stand.Pump_Until(() => Stand.Rows(form).Any(row => row[3] == "pr99"));
+                Assert.True(button.Enabled);
+            }
+        }
+
+        [Fact]
+        public void Remove_Platform_fails_when_the_Platform_key_cannot_be_deleted()
+        {
+            Lay_Key(sFramework64 + @"\Platform");
+            // The key's folder in Mono's registry, made immutable: not even root may delete it.
+            string sPlatform_Dir = Path.Combine(Stand.Dir, "registry", "LocalMachine", "software", "wow6432node", "archestra", "framework", "platform");
+            Action<string> chattr = sFlag =>
+            {
+                using (Process process = Process.Start(new ProcessStartInfo("chattr", sFlag + " \"" + sPlatform_Dir + "\"") { UseShellExecute = false }))
+                {
+                    process.WaitForExit();
+                    Assert.Equal(0, process.ExitCode);
+                }
+            };
+            chattr("+i");
+            try
+            {
+                using (frm_Main form = new frm_Main())
+                {
+                    List<string[]> rows = Stand.Remove_Platform(form, false);
+
+                    Assert.Equal(new[] { "regD0", "PRem99", "pr97" }, Codes(rows));
+                    Assert.StartsWith("Access to the path '" + sPlatform_Dir + "' is denied.", rows[1][4]);
+                }
+            }
+            finally
+            {
+                chattr("-i");
+            }
+            Assert.True(Key_Exists(sFramework64 + @"\Platform"));
+        }
+
+        [Fact]
         public void Remove_Platform_takes_the_32_bit_keys_when_Wow6432Node_has_no_Framework()
         {
             Delete_Key(@"SOFTWARE\Wow6432Node\ArchestrA");

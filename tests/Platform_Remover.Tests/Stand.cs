@@ -111,6 +111,29 @@ namespace Platform_Remover.Tests
             return Rows(form).Skip(iRows).ToList();
         }
 
+        /// <summary>
+        /// Clicks the button and answers the message box that it opens with the button of that
+        /// text.
+        /// </summary>
+        public static void Click_And_Answer(Button button, string sAnswer)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name == "MessageBoxForm");
+                    if (box != null)
+                    {
+                        timer.Stop();
+                        All(box).OfType<Button>().Single(b => b.Text == sAnswer).PerformClick();
+                    }
+                };
+                timer.Start();
+                button.PerformClick();
+            }
+        }
+
         /// <summary>A copy of sleep running under an ArchestrA process name.</summary>
         public static Process Start_Process(string sName)
         {
