@@ -159,11 +159,60 @@ namespace Platform_Remover.Tests
                 Stand.Set_InstallPath(Stand.LoggerDir + "/");
             }
 
-            EventLogEntry[] entries = new EventLog("Application").Entries.Cast<EventLogEntry>().Where(entry => entry.Source.StartsWith(sSource)).ToArray();
-            Assert.Contains(entries, entry => entry.Source == sSource && entry.InstanceId == 1999 && entry.Message.Contains("Failed LoadLibrary Path " + sDir + "/"));
-            Assert.Contains(entries, entry => entry.Source == sSource + " : F1" && entry.EntryType == EventLogEntryType.Information && entry.InstanceId == 8002 && entry.Message == "info text");
-            Assert.Contains(entries, entry => entry.Source == sSource + " : F1" && entry.EntryType == EventLogEntryType.Error && entry.InstanceId == 9002);
-            Assert.Contains(entries, entry => entry.Source == sSource + ".Part : F2" && entry.Message == "warning text");
+            // One source, the component's: the part and the code go into the text.
+            EventLogEntry[] entries = Event_Log_Entries(sSource);
+            Assert.All(entries, entry => Assert.Equal(sSource, entry.Source));
+            Assert.Contains(entries, entry => entry.InstanceId == 1999 && entry.Message.Contains("Failed LoadLibrary Path " + sDir + "/"));
+            Assert.Contains(entries, entry => entry.EntryType == EventLogEntryType.Information && entry.InstanceId == 8002 && entry.Message == "F1 | info text");
+            Assert.Contains(entries, entry => entry.EntryType == EventLogEntryType.Error && entry.InstanceId == 9002 && entry.Message.StartsWith("F1 | info textEx: "));
+            Assert.Contains(entries, entry => entry.Message == "Part : F2 | warning text");
+        }
+
+        static EventLogEntry[] Event_Log_Entries(string sSource)
+        {
+            return new EventLog("Application").Entries.Cast<EventLogEntry>().Where(entry => entry.Source.StartsWith(sSource)).ToArray();
+        }
+
+        [Fact]
+        public void Event_log_fallback_neither_loops_on_an_unreadable_InstallPath_nor_throws_when_it_cannot_write()
+        {
+            // An InstallPath that is no string: Initilize fails, and its Exception_Adv calls it
+            // once more, not endlessly.
+            string sSource = "Unreadable" + guid.ToString("N");
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Stand.LoggerKey))
+                key.SetValue("InstallPath", 1);
+            try
+            {
+                new wwLog(sSource, guid).Info("info text", "F1");
+            }
+            finally
+            {
+                Stand.Set_InstallPath(Stand.LoggerDir + "/");
+            }
+            EventLogEntry[] entries = Event_Log_Entries(sSource);
+            Assert.Contains(entries, entry => entry.Message == "InitilizeFailed error -13");
+            Assert.Contains(entries, entry => entry.InstanceId == 8002 && entry.Message == "F1 | info text");
+
+            // An event log that this process can't write to, as for a user who may not register
+            // a source, and no logger DLL: nothing is logged, and nothing is thrown.
+            string sEventLog_Type = Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE");
+            Directory.CreateDirectory(sDir);
+            Stand.Set_InstallPath(sDir + "/");
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:/proc/eventlog");
+            try
+            {
+                wwLog log = new wwLog("NoRights", guid);
+                log.Info("info text", "Part", "F1");
+                log.Info("info text", "F2");
+                log.Warning("warning text", "F3");
+                log.Error("error text", "Part", "F4");
+                log.Exception_Adv("context", Thrown(), "F5");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", sEventLog_Type);
+                Stand.Set_InstallPath(Stand.LoggerDir + "/");
+            }
         }
 
         // Job 10: diagnostic flags.
@@ -331,8 +380,9 @@ namespace Platform_Remover.Tests
             ulong ulFree_MB = ulong.Parse(Regex.Match(log.GetFreeRam(), @"^ Free RAM (\d+) \(MB\) $").Groups[1].Value);
             Assert.InRange(ulFree_MB, 1UL, log.GetTotalRam_Value());
 
-            Assert.Empty(Lines(() => log.Get_RAM_State(true, log.GetTotalRam_Value())));
-            string[][] lines = Lines(() => log.Get_RAM_State(true, log.GetTotalRam_Value() + 1));
+            // Free RAM is compared: at least 1 MB is free, and less than all that is installed.
+            Assert.Empty(Lines(() => log.Get_RAM_State(true, 1)));
+            string[][] lines = Lines(() => log.Get_RAM_State(true, log.GetTotalRam_Value()));
             Assert.Equal(new[] { "Warning", "RAM" }, lines.Single().Take(2));
             Assert.Matches(@"^RAM007 \| Low system memory  Free RAM \d+ \(MB\)  please close", lines.Single()[2]);
         }
@@ -397,8 +447,8 @@ namespace Platform_Remover.Tests
                 Assert.Equal(new[] { "MyApp.pdb", "MyApp_x.pdb" },
                     Directory.GetFiles(Path.GetDirectoryName(sApp)).Select(File.ReadAllText).OrderBy(s => s, StringComparer.Ordinal));
 
-                // Copying again onto the copies fails at the first.
-                Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_11", "PDB_FE" }, Codes(sApp));
+                // Copying again overwrites the copies.
+                Assert.Equal(new[] { "PDB_000", "PDB_10", "PDB_11", "PDB_12", "PDB_12" }, Codes(sApp));
 
                 // The 32-bit folder: only the first match is copied.
                 Directory.CreateDirectory(Path.GetDirectoryName(s32));

@@ -197,10 +197,11 @@ namespace Logger_Ultimate
                     Info(GetFreeRam() + GetTotalRam(), "RAM38");
 								}
 
-                ulong ulong_System_RAM = GetTotalRam_Value();
-          // Compares installed RAM, not free RAM, against the threshold. GetTotalRam_Value returns
-          // 0 on failure, and with any positive threshold that fails the check too.
-          if (ulong_System_RAM < ulong_Low_RAM)
+                MEMORYSTATUSEX memStatus = new MEMORYSTATUSEX();
+                GlobalMemoryStatusEx(memStatus);
+                ulong ulong_Free_RAM = memStatus.ullAvailPhys / 1024 / 1024;
+          // Compares free RAM in MB against the threshold.
+          if (ulong_Free_RAM < ulong_Low_RAM)
                 {
                     Warning("Low system memory " + GetFreeRam() + " please close unnecessary programms to free system memory.", "RAM007");
 
@@ -387,9 +388,9 @@ namespace Logger_Ultimate
                         for (int i = 0; i < string_ListFiles.Length; i++)
                         {
 
-                            // File.Copy is called without overwrite, so an existing target throws.
-                            // The catch logs it and stops the rest of the loop.
-                            System.IO.File.Copy(string_ListFiles[i], string_dest_folder + @"\" + System.IO.Path.GetFileName(string_ListFiles[i]));
+                            // An existing target is overwritten. Any other failure goes to the
+                            // catch, which logs it and stops the rest of the loop.
+                            System.IO.File.Copy(string_ListFiles[i], string_dest_folder + @"\" + System.IO.Path.GetFileName(string_ListFiles[i]), true);
 
                             if (Log_This_Diagnostic(LogFlags.General))
                             {
@@ -437,7 +438,7 @@ namespace Logger_Ultimate
 
                             // The second location copies only the first match, whereas the first
                             // location copies all of them.
-                            System.IO.File.Copy(string_ListFiles[0], string_dest_folder + @"\" + System.IO.Path.GetFileName(string_ListFiles[0]));
+                            System.IO.File.Copy(string_ListFiles[0], string_dest_folder + @"\" + System.IO.Path.GetFileName(string_ListFiles[0]), true);
 
                             if (Log_This_Diagnostic(LogFlags.General))
                             {
@@ -522,24 +523,30 @@ namespace Logger_Ultimate
                     // Release log  maybe not necessary..
                     if (bRelease_Log)
                     {
-                        if (proc != null)
+                        try
                         {
-                            // MainModule throws for protected processes and for cross-bitness
-                            // processes, so one such process sends the whole scan to the catch. It
-                            // also ends processing of the remaining processes.
-                            if (proc.MainModule != null)
+                            if (proc != null)
                             {
-                                if (proc.MainModule.FileVersionInfo != null)
+                                if (proc.MainModule != null)
                                 {
-                                    if (proc.MainModule.FileVersionInfo.ProductName != null)
+                                    if (proc.MainModule.FileVersionInfo != null)
                                     {
-                                        if (proc.MainModule.FileVersionInfo.ProductVersion != null)
+                                        if (proc.MainModule.FileVersionInfo.ProductName != null)
                                         {
-                                            Log_To_CSV_File_Release("Process23", true, "; ProcessName ; " + proc.ProcessName + "; Product name ;" + proc.MainModule.FileVersionInfo.ProductName + "; ProductVersion ;" + proc.MainModule.FileVersionInfo.ProductVersion, "Info", "Processes", "csv",false);
+                                            if (proc.MainModule.FileVersionInfo.ProductVersion != null)
+                                            {
+                                                Log_To_CSV_File_Release("Process23", true, "; ProcessName ; " + proc.ProcessName + "; Product name ;" + proc.MainModule.FileVersionInfo.ProductName + "; ProductVersion ;" + proc.MainModule.FileVersionInfo.ProductVersion, "Info", "Processes", "csv",false);
+                                            }
                                         }
                                     }
                                 }
                             }
+                        }
+                        catch
+                        {
+                            // MainModule throws for protected processes and for cross-bitness
+                            // processes. Such a process is left out of the release log, and the
+                            // scan goes on.
                         }
                     }
                     #endregion
@@ -576,13 +583,14 @@ namespace Logger_Ultimate
 
                 }
 
-                sEngine_Version_Info = "Failed to get aaEngine version info.";
+                // A failure is not kept, so the next call looks again.
+                sEngine_Version_Info = null;
                 return "Failed to get aaEngine version info.";
             }
 
             catch (Exception e)
             {
-                sEngine_Version_Info = "Failed to get aaEngine version info.";
+                sEngine_Version_Info = null;
                 Exception_Adv(sMethName, sMethName, e, "aE92");
 
                 return "Failed to get aaEngine version info.";
@@ -766,10 +774,11 @@ namespace Logger_Ultimate
                 {
                     // The comparison is against the full name, not sComponent_. When a procedure
                     // part has made the full name "A.B", setting "A" again still resets the full
-                    // name to "A".
+                    // name to "A", and clears the part, so that setting "B" again gives "A.B".
                     if (sComponent_FullName_ != value)
                     {
                         sComponent_ = value;
+                        sComponent_ProcPart_ = null;
                         sComponent_FullName = value;
                     }
                 }
@@ -849,7 +858,7 @@ namespace Logger_Ultimate
             }
             catch (Exception e)
             {
-                EventLog.WriteEntry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 787);
+                Write_Event_Log_Entry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 787);
             }
 
         }
@@ -883,7 +892,7 @@ namespace Logger_Ultimate
             }
             catch (Exception e)
             {
-                EventLog.WriteEntry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 757);
+                Write_Event_Log_Entry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 757);
             }
         }
         /// <summary>
@@ -914,7 +923,7 @@ namespace Logger_Ultimate
             }
             catch (Exception e)
             {
-                EventLog.WriteEntry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 788);
+                Write_Event_Log_Entry(sComponent, sMethName + "Failed to Ini logger error -999: Exception " + e.Message + " PDB info: " + e.StackTrace, EventLogEntryType.Error, 788);
             }
         }
 
@@ -1049,10 +1058,26 @@ namespace Logger_Ultimate
             catch (Exception ex)
             {
                 // This fallback writes two event-log entries: the message itself as Information,
-                // and then the failure reason as Error. The source is built from component and ID,
-                // so each distinct ID creates its own event source.
-                EventLog.WriteEntry(sComponent + "." + string_Component + " : " + string_ID, msg, EventLogEntryType.Information, 8001);
-                EventLog.WriteEntry(sComponent + " : " + string_ID, msg + "Ex: " + ex.Message, EventLogEntryType.Error, 9001);
+                // and then the failure reason as Error. Both go under the component's source, with
+                // the part and ID in the text.
+                Write_Event_Log_Entry(sComponent, string_Component + " : " + string_ID + " | " + msg, EventLogEntryType.Information, 8001);
+                Write_Event_Log_Entry(sComponent, string_ID + " | " + msg + "Ex: " + ex.Message, EventLogEntryType.Error, 9001);
+            }
+        }
+
+        /// <summary>
+        /// The Event Log fallback. Each component has one source, since registering a new source
+        /// takes admin rights. A write that fails all the same is dropped, so that the logger
+        /// never throws to its caller.
+        /// </summary>
+        static void Write_Event_Log_Entry(string sSource, string sMsg, EventLogEntryType eventLogEntryType = EventLogEntryType.Information, int iEventID = 0)
+        {
+            try
+            {
+                EventLog.WriteEntry(sSource, sMsg, eventLogEntryType, iEventID);
+            }
+            catch
+            {
             }
         }
 
@@ -1082,8 +1107,8 @@ namespace Logger_Ultimate
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(sComponent + " : " + string_ID, msg, EventLogEntryType.Information, 8002);
-                EventLog.WriteEntry(sComponent + " : " + string_ID, msg + "Ex: " + ex.Message, EventLogEntryType.Error, 9002);
+                Write_Event_Log_Entry(sComponent, string_ID + " | " + msg, EventLogEntryType.Information, 8002);
+                Write_Event_Log_Entry(sComponent, string_ID + " | " + msg + "Ex: " + ex.Message, EventLogEntryType.Error, 9002);
             }
         }
 
@@ -1112,7 +1137,7 @@ namespace Logger_Ultimate
             }
             catch
             {
-                EventLog.WriteEntry(sComponent + "." + string_Component + " : " + string_ID, msg);
+                Write_Event_Log_Entry(sComponent, string_Component + " : " + string_ID + " | " + msg);
             }
         }
 
@@ -1139,7 +1164,7 @@ namespace Logger_Ultimate
             }
             catch
             {
-                EventLog.WriteEntry(sComponent + " : " + string_ID, msg);
+                Write_Event_Log_Entry(sComponent, string_ID + " | " + msg);
             }
         }
 
@@ -1170,7 +1195,7 @@ namespace Logger_Ultimate
             }
             catch
             {
-                EventLog.WriteEntry(sComponent + "." + string_Component + " : " + string_ErrorCode, msg);
+                Write_Event_Log_Entry(sComponent, string_Component + " : " + string_ErrorCode + " | " + msg);
             }
         }
 
@@ -1198,7 +1223,7 @@ namespace Logger_Ultimate
             }
             catch
             {
-                EventLog.WriteEntry(sComponent + " : " + string_ErrorCode, msg);
+                Write_Event_Log_Entry(sComponent, string_ErrorCode + " | " + msg);
             }
         }
 
@@ -1270,9 +1295,9 @@ namespace Logger_Ultimate
                 catch
                 {
                     if (sComponent != null && sComponent.Length > 0)
-                        EventLog.WriteEntry(sComponent, "Failed to log to WW logger.");
+                        Write_Event_Log_Entry(sComponent, "Failed to log to WW logger.");
                     else
-                        EventLog.WriteEntry("WASobject", "Failed to log to WW logger.");
+                        Write_Event_Log_Entry("WASobject", "Failed to log to WW logger.");
                 }
             }
         }
@@ -1439,42 +1464,44 @@ namespace Logger_Ultimate
                     }
 
 
-                    // The file opens in append mode and is closed each call. If a write throws, sw
-                    // is not closed, and the handle stays open until finalization.
-                    StreamWriter sw = new StreamWriter(@string_Temp_Dir, true); // true for append
-                   
-                    switch (sFile_Extension)
+                    // The file opens in append mode and is closed each call, also when a write
+                    // throws.
+                    using (StreamWriter sw = new StreamWriter(@string_Temp_Dir, true)) // true for append
                     {
-                        case "csv":
-                            {
-                                // CSV lines begin with '_' and use ';' as the separator, e.g.
-                                // "_2000-01-31 12:00:00.000 ;FreeRAM ; 812".
-                                sw.WriteLine('_' + DateTime_With_Miliseconds(System.DateTime.Now)  + " ;" + sLogMsg);
-                        break;
-                    }
-
-                        case "txt":
-                            {
-                                sw.WriteLine(DateTime_With_Miliseconds(System.DateTime.Now)  + " " + sLogMsg);
-                        break;
-                    }
-
-                        case "xml":
-                            {
-                                sw.WriteLine(@"<!--" + DateTime_With_Miliseconds(System.DateTime.Now) + @" --!> " + sLogMsg);
-                        break;
-                    }
-
-                        default:
+                   
+                        switch (sFile_Extension)
                         {
-                                sw.WriteLine(DateTime_With_Miliseconds(System.DateTime.Now) + " " + sLogMsg);
-                        break;
+                            case "csv":
+                                {
+                                    // CSV lines begin with '_' and use ';' as the separator, e.g.
+                                    // "_2000-01-31 12:00:00.000 ;FreeRAM ; 812".
+                                    sw.WriteLine('_' + DateTime_With_Miliseconds(System.DateTime.Now)  + " ;" + sLogMsg);
+                            break;
                         }
 
+                            case "txt":
+                                {
+                                    sw.WriteLine(DateTime_With_Miliseconds(System.DateTime.Now)  + " " + sLogMsg);
+                            break;
+                        }
 
+                            case "xml":
+                                {
+                                    sw.WriteLine(@"<!--" + DateTime_With_Miliseconds(System.DateTime.Now) + @" --!> " + sLogMsg);
+                            break;
+                        }
+
+                            default:
+                            {
+                                    sw.WriteLine(DateTime_With_Miliseconds(System.DateTime.Now) + " " + sLogMsg);
+                            break;
+                            }
+
+
+                        }
+
+                        sw.Close();
                     }
-
-                    sw.Close();
 
                 }
                 catch
@@ -1520,9 +1547,11 @@ namespace Logger_Ultimate
                     Directory.CreateDirectory(string_Temp_Dir);
                 }
 
-                StreamWriter sw = new StreamWriter(string_Temp_Dir + @"\" + sFileName, true); // true for append
-                sw.WriteLine(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + sLogMsg);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(string_Temp_Dir + @"\" + sFileName, true)) // true for append
+                {
+                    sw.WriteLine(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + sLogMsg);
+                    sw.Close();
+                }
             }
             catch
             {
@@ -1618,6 +1647,9 @@ namespace Logger_Ultimate
         /// </summary>
         public string sLoggerDLL_Path = null;
         int ihIdentity = 0;
+        // True while Initilize runs the setup, so that the Exception_Adv of its catch blocks,
+        // which calls Initilize again, does not start the setup over.
+        bool bInitilize_Running = false;
 
         /// <summary>
         /// Runs the native logger setup only while ihIdentity is 0, so every Info, Warning, Error
@@ -1631,8 +1663,9 @@ namespace Logger_Ultimate
 
             try
             {
-                if (ihIdentity == 0)
+                if (ihIdentity == 0 && !bInitilize_Running)
                 {
+                    bInitilize_Running = true;
                     // The 32-bit view under Wow6432Node is tried first. The plain key is read only
                     // when that subkey is missing entirely, not when it exists without an
                     // InstallPath value.
@@ -1659,6 +1692,7 @@ namespace Logger_Ultimate
                     // InstallPath value must end with a backslash. If no key is found the path
                     // stays null, and the bare file name goes to the normal DLL search.
                     load_LoggerDLL();
+                    bInitilize_Running = false;
 
 
 
@@ -1667,11 +1701,11 @@ namespace Logger_Ultimate
             }
             catch (Exception e)
             {
-                // Exception_Adv calls Initilize again, and here ihIdentity is still 0. If the
-                // failure repeats, each nested call throws again, so recursion is bounded only by
-                // the exception path.
+                // Exception_Adv calls Initilize again, and here ihIdentity is still 0, but
+                // bInitilize_Running is still set, so that call returns at once.
                 Exception_Adv(
                              sMethName, sMethName, e, "log39");
+                bInitilize_Running = false;
                 EventLog.WriteEntry(sComponent, sMethName + "Failed error -13");
                 return (-13);
             }
