@@ -219,7 +219,6 @@ namespace Platform_Remover
         {
             
 
-            string sMethod = MethodBase.GetCurrentMethod().Name;
             try
             {
 
@@ -270,8 +269,7 @@ namespace Platform_Remover
         {
             InitializeComponent();
 
-            DateTime CompilationDate;
-            DateTime StartDate = new DateTime(2000, 1, 1); ;
+            DateTime StartDate = new DateTime(2000, 1, 1);
             DateTime StartDateTime_;
             // With auto-incremented versions, Build counts days from 1 January 2000 and Revision
             // counts seconds since midnight divided by two. For example, Build 7000 adds 7000 days
@@ -279,7 +277,6 @@ namespace Platform_Remover
             int iBuild = Assembly.GetExecutingAssembly().GetName().Version.Build;
             StartDate = StartDate.AddDays(iBuild);
             StartDateTime_ = StartDate.AddSeconds(Assembly.GetExecutingAssembly().GetName().Version.Revision * 2);
-            Version version = Assembly.GetExecutingAssembly().GetName().Version;
             this.Text = this.Text + "    Version: " + Assembly.GetExecutingAssembly().GetName().Version.ToString() + "  Build date: " + StartDateTime_.ToShortDateString() + " : " + StartDateTime_.ToShortTimeString();
 
 

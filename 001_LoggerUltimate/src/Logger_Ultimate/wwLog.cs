@@ -86,7 +86,7 @@ namespace Logger_Ultimate
 
                     // The assignment comes after the message so the log can show both old and new
                     // values. Values of 0 or less make every check_Pref_Status call sample.
-                    iCheck_Pref_Interval_ = value; ;
+                    iCheck_Pref_Interval_ = value;
                 }
             
 
@@ -120,7 +120,6 @@ namespace Logger_Ultimate
         /// <returns></returns>
         public string GetTotalRam()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
@@ -144,7 +143,6 @@ namespace Logger_Ultimate
         /// <returns></returns>
         public ulong GetTotalRam_Value()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
@@ -164,7 +162,6 @@ namespace Logger_Ultimate
         /// <returns></returns>
         public string GetFreeRam()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
@@ -188,7 +185,6 @@ namespace Logger_Ultimate
         /// <param name="ulong_Low_RAM"></param>
     public void Get_RAM_State(bool bool_Log_RAM_Warning,  ulong ulong_Low_RAM)
 			 {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
 			              try
 						  {
@@ -218,7 +214,6 @@ namespace Logger_Ultimate
         #region CPU_USAGE
         public void Start_To_Measure_CPU_Usage(bool bool_Log_RAM_Warning, ulong ulong_Low_RAM)
 		   {
-                 string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
                 try
 				{
 					// The counter is stored in its own field, apart from cpuCounter, and is not
@@ -233,7 +228,6 @@ namespace Logger_Ultimate
 
         void ini_Pref_Counters()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
             try
             {
                 cpuCounter = new System.Diagnostics.PerformanceCounter();
@@ -253,7 +247,6 @@ namespace Logger_Ultimate
 
         public string get_Average_Cpu_Usage()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
@@ -299,7 +292,6 @@ namespace Logger_Ultimate
 
         public string getAvailableRAM()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
@@ -474,7 +466,6 @@ namespace Logger_Ultimate
 
         public string GetOSFriendlyName()
         {
-            string sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
             try
             {
                 OperatingSystem os = Environment.OSVersion;
@@ -732,7 +723,6 @@ namespace Logger_Ultimate
 
             set
             {
-                String sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
                 try
                 {
@@ -768,7 +758,6 @@ namespace Logger_Ultimate
 
             set
             {
-                String sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
                 try
                 {
@@ -802,7 +791,6 @@ namespace Logger_Ultimate
 
             set
             {
-                String sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
                 try
                 {
@@ -1910,7 +1898,6 @@ namespace Logger_Ultimate
         // Frees the logger DLL on finalization.
         ~wwLog()
         {
-            String sMethName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             try
             {
