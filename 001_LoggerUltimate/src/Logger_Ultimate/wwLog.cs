@@ -733,8 +733,8 @@ namespace Logger_Ultimate
                         // pointer. Before that, only the managed field changes.
                         if (iPtrSet_Identity_Name != IntPtr.Zero)
                         {
-                            Set_Identity_Name bb = (Set_Identity_Name)Marshal.GetDelegateForFunctionPointer(iPtrSet_Identity_Name, typeof(Set_Identity_Name));
-                            bb(ihIdentity, sComponent_FullName_);
+                            Set_Identity_Name setIdentityName = (Set_Identity_Name)Marshal.GetDelegateForFunctionPointer(iPtrSet_Identity_Name, typeof(Set_Identity_Name));
+                            setIdentityName(ihIdentity, sComponent_FullName_);
                         }
                     }
                 }
@@ -1033,13 +1033,12 @@ namespace Logger_Ultimate
                         // "sComponent.part" in the native logger before the message is sent. The
                         // rename stays in effect for later calls.
                         sComponent_ProcPart = string_Component;
-                        LogInfo xx;
-                        xx = (LogInfo)Marshal.GetDelegateForFunctionPointer(iPtrLogInfo, typeof(LogInfo));
+                        LogInfo logInfo = (LogInfo)Marshal.GetDelegateForFunctionPointer(iPtrLogInfo, typeof(LogInfo));
                         // Every native message is formatted as "ID | message", so the message code
                         // leads each entry. The export is looked up again on each call, and when
                         // setup failed a zero pointer throws here, which sends the message to the
                         // event-log fallback.
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
+                        logInfo(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
                     }
                 }
             }
@@ -1087,9 +1086,8 @@ namespace Logger_Ultimate
                         // early when the value equals sComponent_FullName_, and when it differs it
                         // resets the full name to the bare component.
                         sComponent = sComponent;
-                        LogInfo xx;
-                        xx = (LogInfo)Marshal.GetDelegateForFunctionPointer(iPtrLogInfo, typeof(LogInfo));
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
+                        LogInfo logInfo = (LogInfo)Marshal.GetDelegateForFunctionPointer(iPtrLogInfo, typeof(LogInfo));
+                        logInfo(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
                     }
                 }
             }
@@ -1117,9 +1115,8 @@ namespace Logger_Ultimate
                     {
                         Initilize();
                         sComponent_ProcPart = string_Component;
-                        LogWarning xx;
-                        xx = (LogWarning)Marshal.GetDelegateForFunctionPointer(iPtrLogWarning, typeof(LogWarning));
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
+                        LogWarning logWarning = (LogWarning)Marshal.GetDelegateForFunctionPointer(iPtrLogWarning, typeof(LogWarning));
+                        logWarning(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
                     }
                 }
             }
@@ -1144,9 +1141,8 @@ namespace Logger_Ultimate
                     {
                         Initilize();
                         sComponent = sComponent;
-                        LogWarning xx;
-                        xx = (LogWarning)Marshal.GetDelegateForFunctionPointer(iPtrLogWarning, typeof(LogWarning));
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
+                        LogWarning logWarning = (LogWarning)Marshal.GetDelegateForFunctionPointer(iPtrLogWarning, typeof(LogWarning));
+                        logWarning(ihIdentity, string.Format("{0} | {1}", string_ID, msg));
                     }
                 }
             }
@@ -1171,9 +1167,8 @@ namespace Logger_Ultimate
                     {
                         Initilize();
                         sComponent_ProcPart = string_Component;
-                        LogError xx;
-                        xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, msg));
+                        LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                        logError(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, msg));
 
                         // Updating string_Last_Error raises Eventstring_Last_Error when the text
                         // changes, so subscribers run synchronously inside the Error call.
@@ -1202,9 +1197,8 @@ namespace Logger_Ultimate
                     {
                         Initilize();
                         sComponent = sComponent;
-                        LogError xx;
-                        xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                        xx(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, msg));
+                        LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                        logError(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, msg));
                         string_Last_Error = string.Format("{0} | {1} ", string_ErrorCode, msg);
                     }
                 }
@@ -1252,16 +1246,13 @@ namespace Logger_Ultimate
                     string_Exception_Message = string_Exception_Message + " " + ex.InnerException.Message;
                 }
 
-                LogError xx;
-                xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
 
-                xx(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, string_Exception_Message));
+                logError(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, string_Exception_Message));
 
-                LogError xx1;
-                xx1 = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
                 // A second error entry carries the target method and stack trace, so one exception
                 // produces two native log lines under the same code.
-                xx1(ihIdentity, string.Format("{0} : Exception info: {1}", string_ErrorCode, "Method " + ex.TargetSite + " PDB info: " + ex.StackTrace));
+                logError(ihIdentity, string.Format("{0} : Exception info: {1}", string_ErrorCode, "Method " + ex.TargetSite + " PDB info: " + ex.StackTrace));
 
 
                  string_Last_Error = string.Format("{0} : Exception info: {1}", string_ErrorCode, " PDB info: " + ex.StackTrace);
@@ -1273,12 +1264,9 @@ namespace Logger_Ultimate
                 // native pointer. Only if that also throws does the event log get a generic line.
                 try
                 {
-                    LogError xx;
-                    xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                    xx(ihIdentity, "Exception in EAdv: " + e1.Message);
-                    LogError xx1;
-                    xx1 = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                    xx1(ihIdentity, string.Format("{0} | {1}", string_Aditional_msg_to_ex, string_ErrorCode));
+                    LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                    logError(ihIdentity, "Exception in EAdv: " + e1.Message);
+                    logError(ihIdentity, string.Format("{0} | {1}", string_Aditional_msg_to_ex, string_ErrorCode));
                 }
                 catch
                 {
@@ -1328,25 +1316,19 @@ namespace Logger_Ultimate
                 // "component.part". Unlike the three-argument overload, it does not update
                 // string_Last_Error.
                 sComponent_ProcPart = string_Component;
-                LogError xx;
-                xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
 
-                xx(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, string_Exception_Message));
+                logError(ihIdentity, string.Format("{0} | {1}", string_ErrorCode, string_Exception_Message));
 
-                LogError xx1;
-                xx1 = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                xx1(ihIdentity, string.Format(" {0} : Exception info: {1}", string_ErrorCode, "Method " + ex.TargetSite + " PDB info: " + ex.StackTrace));
+                logError(ihIdentity, string.Format(" {0} : Exception info: {1}", string_ErrorCode, "Method " + ex.TargetSite + " PDB info: " + ex.StackTrace));
             }
             catch (Exception e1)
             {
                 try
                 {
-                    LogError xx;
-                    xx = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                    xx(ihIdentity, "Exception in EAdv: " + e1.Message);
-                    LogError xx1;
-                    xx1 = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
-                    xx1(ihIdentity, string.Format("{0} | {1}", string_Aditional_msg_to_ex, string_ErrorCode));
+                    LogError logError = (LogError)Marshal.GetDelegateForFunctionPointer(iPtrLogError, typeof(LogError));
+                    logError(ihIdentity, "Exception in EAdv: " + e1.Message);
+                    logError(ihIdentity, string.Format("{0} | {1}", string_Aditional_msg_to_ex, string_ErrorCode));
                 }
                 catch
                 {
@@ -1833,9 +1815,8 @@ namespace Logger_Ultimate
                 // uses ihIdentity.
                 if (iPtrSet_Register_Logger_Client != IntPtr.Zero)
                 {
-                    RegisterLoggerClient xx;
-                    xx = (RegisterLoggerClient)Marshal.GetDelegateForFunctionPointer(iPtrSet_Register_Logger_Client, typeof(RegisterLoggerClient));
-                    xx(ref ihIdentity);
+                    RegisterLoggerClient registerLoggerClient = (RegisterLoggerClient)Marshal.GetDelegateForFunctionPointer(iPtrSet_Register_Logger_Client, typeof(RegisterLoggerClient));
+                    registerLoggerClient(ref ihIdentity);
                 }
 
                 // The component name is sent after registration because it needs the handle just
@@ -1843,9 +1824,8 @@ namespace Logger_Ultimate
                 // here.
                 if (iPtrSet_Identity_Name != IntPtr.Zero)
                 {
-                    Set_Identity_Name xx;
-                    xx = (Set_Identity_Name)Marshal.GetDelegateForFunctionPointer(iPtrSet_Identity_Name, typeof(Set_Identity_Name));
-                    xx(ihIdentity, sComponent);
+                    Set_Identity_Name setIdentityName = (Set_Identity_Name)Marshal.GetDelegateForFunctionPointer(iPtrSet_Identity_Name, typeof(Set_Identity_Name));
+                    setIdentityName(ihIdentity, sComponent);
                 }
             }
             catch (Exception e)
