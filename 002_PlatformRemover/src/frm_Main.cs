@@ -256,8 +256,7 @@ namespace Platform_Remover
         /// </summary>
         private void Report_Progress_To_Local_Logger_Control(BackgroundWorker BackgroundWorker_Sender, string sMsg, string sMsgID, enum_Log_Flag enum_Log_Flag_, int iProgress)
         {
-            bgLogger_Progress bgLogger_Progress_ = new bgLogger_Progress(sMsg, sMsgID, enum_Log_Flag_);
-            BackgroundWorker_Sender.ReportProgress(iProgress, bgLogger_Progress_);
+            BackgroundWorker_Sender.ReportProgress(iProgress, new bgLogger_Progress(sMsg, sMsgID, enum_Log_Flag_));
         }
 
         
@@ -283,9 +282,7 @@ namespace Platform_Remover
 
 
             // A fresh GUID identifies this run's log session.
-            Guid Guid_ = new Guid();
-            Guid_ = Guid.NewGuid();
-            wwLog_ = new wwLog("Platform Remover", Guid_);
+            wwLog_ = new wwLog("Platform Remover", Guid.NewGuid());
             this.ucAdvLogger1.Set_Component("Platform Remover", this.wwLog_);
             // Loads the saved checkbox state after InitializeComponent, so it overrides the
             // designer's Checked = true.

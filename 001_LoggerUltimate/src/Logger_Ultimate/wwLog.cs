@@ -128,8 +128,7 @@ namespace Logger_Ultimate
                 // The byte count is divided twice by 1024, which truncates to whole MB. For
                 // example, 8,589,934,592 bytes gives 8192.
                 ulong ulong_Total_RAM_MB = memStatus.ullTotalPhys / 1024 / 1024;
-                string string_Total_RAM = " Total installed RAM " + ulong_Total_RAM_MB + " (MB) ";
-                return string_Total_RAM;
+                return " Total installed RAM " + ulong_Total_RAM_MB + " (MB) ";
             }
             catch
             {
@@ -168,8 +167,7 @@ namespace Logger_Ultimate
                 MEMORYSTATUSEX memStatus = new MEMORYSTATUSEX();
                 GlobalMemoryStatusEx(memStatus);
                 ulong ulong_Free_RAM_MB = memStatus.ullAvailPhys / 1024 / 1024;
-                string string_Free_RAM = " Free RAM " + ulong_Free_RAM_MB + " (MB) ";
-                return string_Free_RAM;
+                return " Free RAM " + ulong_Free_RAM_MB + " (MB) ";
             }
             catch
             {
@@ -470,9 +468,7 @@ namespace Logger_Ultimate
             {
                 OperatingSystem os = Environment.OSVersion;
 
-                string string_OS_Name = " " + os.VersionString + " : " + os.Platform;
-
-                return string_OS_Name;
+                return " " + os.VersionString + " : " + os.Platform;
 
             }
             catch
@@ -700,8 +696,7 @@ namespace Logger_Ultimate
 
                     _string_Last_Error = value;
                 
-                      EventArgs_string_Last_Error eventArgs_string_Last_Error = new EventArgs_string_Last_Error(value);
-                      On_string_Last_Error(eventArgs_string_Last_Error);
+                      On_string_Last_Error(new EventArgs_string_Last_Error(value));
 
                 }
             }
@@ -833,11 +828,9 @@ namespace Logger_Ultimate
 
 
 
-                Guid unique_Session_ID;
-                unique_Session_ID = Guid.NewGuid();
                 // The first 7 characters of the GUID text become the session prefix in release-log
                 // file names. Sessions are told apart only by those 28 bits.
-                string_Session_ID = unique_Session_ID.ToString().Substring(0, 7);
+                string_Session_ID = Guid.NewGuid().ToString().Substring(0, 7);
 
                 // Initilize must run before ini_Pref_Counters. The sComponent assignment above has
                 // already stored the name that load_LoggerDLL registers.
