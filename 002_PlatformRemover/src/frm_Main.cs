@@ -368,9 +368,9 @@ namespace Platform_Remover
             // A null or non-bool result is treated as a failure and logged at error level.
             if (e.Result is bool)
             {
-                bool bArgument = (bool)e.Result;
+                bool bResult = (bool)e.Result;
 
-                if (bArgument)
+                if (bResult)
                 {
                     ucAdvLogger1.Info("Platform remove finished successfully...","pr99");
                     this.pictureBox1.Visible = true;

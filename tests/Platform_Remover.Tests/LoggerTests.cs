@@ -27,7 +27,7 @@ namespace Platform_Remover.Tests
             Assert.Equal(expected.Select(line => string.Join("\t", line)), actual.Select(line => string.Join("\t", line)));
         }
 
-        // Job 6: native logging.
+        // Native logging.
 
         [Fact]
         public void Constructors_register_and_name_their_identity_with_the_native_logger()
@@ -86,7 +86,7 @@ namespace Platform_Remover.Tests
             Assert.Null(log.string_Last_Error);
         }
 
-        // Jobs 7 and 8: last error and Exception_Adv.
+        // Last error and Exception_Adv.
 
         static Exception Thrown()
         {
@@ -137,7 +137,7 @@ namespace Platform_Remover.Tests
             }));
         }
 
-        // Job 9: the Event Log fallback.
+        // The Event Log fallback.
 
         [Fact]
         public void Without_LoggerDLL_messages_go_to_the_event_log()
@@ -215,7 +215,7 @@ namespace Platform_Remover.Tests
             }
         }
 
-        // Job 10: diagnostic flags.
+        // Diagnostic flags.
 
         [Fact]
         public void Diagnostic_flags_gate_their_logging_and_record_their_changes()
@@ -255,7 +255,7 @@ namespace Platform_Remover.Tests
             }
         }
 
-        // Job 11: the release log.
+        // The release log.
 
         wwLog Release_Log(string sName)
         {
@@ -307,7 +307,7 @@ namespace Platform_Remover.Tests
             Assert.Matches("^_" + sStamp + " ;next\n$", File.ReadAllText(Release_File("Roll", "Extra", "file_c_1.csv")));
         }
 
-        // Job 12: the debug log file.
+        // The debug log file.
 
         [Fact]
         public void LogToFile_appends_stamped_lines_in_the_debug_folder_and_swallows_failures()
@@ -332,7 +332,7 @@ namespace Platform_Remover.Tests
             }
         }
 
-        // Job 13: performance.
+        // Performance.
 
         [Fact]
         public void Performance_figures_are_returned_and_written_to_the_release_log()
@@ -368,7 +368,7 @@ namespace Platform_Remover.Tests
             Assert.Equal(2, File.ReadAllLines(sRAM_File).Length);
         }
 
-        // Job 14: RAM.
+        // RAM.
 
         [Fact]
         public void RAM_figures_come_from_the_machine_and_warn_below_the_threshold()
@@ -387,7 +387,7 @@ namespace Platform_Remover.Tests
             Assert.Matches(@"^RAM007 \| Low system memory  Free RAM \d+ \(MB\)  please close", lines.Single()[2]);
         }
 
-        // Job 15: node facts.
+        // Node facts.
 
         [Fact]
         public void Node_facts_name_the_OS_and_say_when_aaEngine_gives_no_version()
@@ -415,7 +415,7 @@ namespace Platform_Remover.Tests
             Assert.Equal(" ProcessName aaEngine Product name P ProductVersion 1", found.gaaEngine_Version_Info());
         }
 
-        // Job 16: PDB_Copy.
+        // PDB_Copy.
 
         [Fact]
         public void PDB_Copy_copies_the_named_pdb_files_from_the_LanbeNix_folder_of_the_paths_drive()

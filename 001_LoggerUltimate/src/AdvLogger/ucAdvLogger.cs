@@ -23,11 +23,11 @@ namespace AdvLogger
             // 1800 give 10 April 2000 at 01:00.
             DateTime dateTime_Release = new DateTime(2000, 1, 1).AddDays(System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build).AddSeconds((System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Revision * 2));
 
-            string string_Version_Seconds_PT = " Logger Control version: " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + "  date: " + dateTime_Release.ToShortDateString() + " : " + dateTime_Release.ToShortTimeString();
+            string string_Version_Date = " Logger Control version: " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + "  date: " + dateTime_Release.ToShortDateString() + " : " + dateTime_Release.ToShortTimeString();
 
             // The connection to wwLog_ is not set until Set_Component is called, so this first
             // entry always adds a WL01 row after itself.
-            Info("Initilized logger control " + string_Version_Seconds_PT, "Ini01");
+            Info("Initilized logger control " + string_Version_Date, "Ini01");
         }
 
         #region VARIABLES

@@ -505,7 +505,7 @@ namespace Logger_Ultimate
 
 
 
-                    #region MyRegion
+                    #region Release log
 
                     // Release log  maybe not necessary..
                     if (bRelease_Log)
@@ -1475,7 +1475,7 @@ namespace Logger_Ultimate
             }
 
         
-        } // Log_To_CSV_FileQ_Release
+        } // Log_To_CSV_File_Release
 
 
 
