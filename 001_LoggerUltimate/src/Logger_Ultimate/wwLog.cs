@@ -1462,8 +1462,6 @@ namespace Logger_Ultimate
 
 
                         }
-
-                        sw.Close();
                     }
 
                 }
@@ -1513,7 +1511,6 @@ namespace Logger_Ultimate
                 using (StreamWriter sw = new StreamWriter(string_Temp_Dir + @"\" + sFileName, true)) // true for append
                 {
                     sw.WriteLine(System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + sLogMsg);
-                    sw.Close();
                 }
             }
             catch
